@@ -1,0 +1,996 @@
+using System;
+using System.Data.OleDb;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+
+internal unsafe partial class Module1
+{
+    /// <summary>
+    /// Returns the length the transformed key needs. It writes into [_string1, _end1) only when
+    /// that length fits, so a caller compares the result with its buffer size to tell whether the
+    /// output is usable. It returns uint.MaxValue when the mapping call reports failure.
+    /// </summary>
+    internal static uint _Strxfrm(sbyte* _string1, sbyte* _end1, sbyte* _string2, sbyte* _end2, _Collvec* ploc)
+    {
+        uint num2 = (uint)(_end1 - _string1);
+        uint num = (uint)(_end2 - _string2);
+        uint result3 = uint.MaxValue;
+        uint result2;
+        uint result;
+        // With no collation vector passed, the locale handle and code page come from the current
+        // runtime locale.
+        if (ploc == null)
+        {
+            result2 = (uint)((int*)___lc_handle_func())[1];
+            result = ___lc_collate_cp_func();
+        }
+        else
+        {
+            result2 = (uint)ploc->_Hand;
+            result = (uint)ploc->_Page;
+        }
+        // A zero handle and a zero code page mean there is no locale-specific collation, so the
+        // key is the source bytes unchanged. The bytes are copied only when they fit, but the full
+        // length is still returned.
+        if (result2 == 0u && result == 0u)
+        {
+            if (num <= num2)
+            {
+                memcpy(_string1, _string2, num);
+            }
+            result3 = num;
+        }
+        else
+        {
+            // The first call passes a null destination and zero length, so it only measures the
+            // size. 1024 is the flag passed to __crtLCMapStringA for this mapping. A result of 0
+            // means failure and leaves uint.MaxValue as the return value.
+            int num3 = __crtLCMapStringA(0, result2, 1024u, _string2, (int)num, null, 0, (int)result, 1);
+            if (0 != num3)
+            {
+                result3 = (uint)num3;
+                // The second, writing call runs only when the measured size fits in the
+                // destination. For example, a 12-byte key with a 10-byte buffer returns 12 and
+                // writes nothing.
+                if (num3 <= (int)num2)
+                {
+                    __crtLCMapStringA(0, result2, 1024u, _string2, (int)num, _string1, (int)num2, (int)result, 1);
+                }
+            }
+        }
+        return result3;
+    }
+    internal static void SetCatType(Cat* a, int i)
+    {
+        a->Type = i;
+    }
+    internal static int GetCatType(Cat* a)
+    {
+        int type = a->Type;
+        return type;
+    }
+    internal static void SetCatNext(Cat* a, Cat* n)
+    {
+        a->Next = n;
+    }
+    internal static Cat* GetCatNext(Cat* a)
+    {
+        Cat* next = a->Next;
+        return next;
+    }
+    internal static void SetCatItems(Cat* a, Item* i)
+    {
+        a->ItemsFirst = i;
+    }
+    /// <summary>
+    /// An empty category takes the item as its head. Otherwise the item goes at the tail, which
+    /// costs a walk of the whole item list.
+    /// </summary>
+    internal static void AddCatItem(Cat* a, Item* i)
+    {
+        if (a->ItemsFirst == null)
+        {
+            a->ItemsFirst = i;
+        }
+        else
+        {
+            AppendItem(a->ItemsFirst, i);
+        }
+    }
+    internal static Item* GetCatItems(Cat* a)
+    {
+        Item* itemsFirst = a->ItemsFirst;
+        return itemsFirst;
+    }
+    /// <summary>
+    /// This recurses once per node to reach the tail, so a very long list deepens the stack by the
+    /// same amount. The same holds for AppendCustomer, AppendItem, AppendOrderItem and AppendOrder.
+    /// Appending a node that is already in the chain makes a cycle, and later walks of the list
+    /// would then never end.
+    /// </summary>
+    internal static void AppendCat(Cat* a, Cat* c)
+    {
+        if (a->Next == null)
+        {
+            a->Next = c;
+        }
+        else
+        {
+            AppendCat(a->Next, c);
+        }
+    }
+    internal static void SetCatNumber(Cat* a, int i)
+    {
+        a->Number = i;
+    }
+    internal static int GetCatNumber(Cat* a)
+    {
+        int number = a->Number;
+        return number;
+    }
+    /// <summary>
+    /// Bit 0 of _P decides whether the memory itself is freed after the teardown call. With the bit
+    /// clear, only jgf runs and the block stays allocated. The pointer is returned either way, so
+    /// callers must not use it after a delete with bit 0 set.
+    /// </summary>
+    internal static void* DeleteCat(Cat* a, uint _P)
+    {
+        jgf(a);
+        if (0u != (_P & 1u))
+        {
+            delete(a);
+        }
+        return a;
+    }
+    internal static void* DeleteItem(Item* a, uint _P)
+    {
+        jzv(a);
+        if (0u != (_P & 1u))
+        {
+            delete(a);
+        }
+        return a;
+    }
+    internal static void* DeleteCustomerInfo(CustomerInfo* a, uint _P)
+    {
+        jph(a);
+        if (0u != (_P & 1u))
+        {
+            delete(a);
+        }
+        return a;
+    }
+    internal static void SetCustomerNext(CustomerInfo* a, CustomerInfo* n)
+    {
+        a->Next = n;
+    }
+    internal static CustomerInfo* GetCustomerNext(CustomerInfo* a)
+    {
+        CustomerInfo* next = a->Next;
+        return next;
+    }
+    internal static void AppendCustomer(CustomerInfo* a, CustomerInfo* n)
+    {
+        if (a->Next == null)
+        {
+            a->Next = n;
+        }
+        else
+        {
+            AppendCustomer(a->Next, n);
+        }
+    }
+    internal static std._Mutex* ConstructMutex(std._Mutex* a)
+    {
+        dyf(a);
+        return a;
+    }
+    internal static void LockMutex(std._Mutex* a)
+    {
+        dyh(a);
+    }
+    internal static void UnlockMutex(std._Mutex* a)
+    {
+        dyi(a);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool QueryRuntimeFlag()
+    {
+        bool result = ksq();
+        return result;
+    }
+    internal static int CompareChars(sbyte* _First1, sbyte* _First2, uint _Count)
+    {
+        int result = memcmp(_First1, _First2, _Count);
+        return result;
+    }
+    /// <summary>
+    /// When *_Meta equals ecg(), the result is 1 if ecg() is 0 and 0 otherwise. Any other value
+    /// passes through unchanged.
+    /// </summary>
+    internal static int ResolveMeta(int* _Meta)
+    {
+        int result;
+        if (*_Meta != ecg())
+        {
+            result = *_Meta;
+        }
+        else
+        {
+            int flag;
+            if (ecg() == 0)
+            {
+                flag = 1;
+            }
+            else
+            {
+                flag = 0;
+            }
+            result = flag;
+        }
+        int result2 = result;
+        return result2;
+    }
+    /// <summary>
+    /// This stores ksp() as the implementation pointer, then passes krn() to eez.
+    /// </summary>
+    internal static std.locale* ConstructLocale(std.locale* a)
+    {
+        a->_Ptr = ksp();
+        eez((std.locale.facet*)krn());
+        return a;
+    }
+    internal static void SetStreamState(std.ios_base* a, int _State)
+    {
+        jsd(a, _State, false);
+    }
+    internal static int GetStreamState(std.ios_base* a)
+    {
+        int state = a->_Mystate;
+        return state;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StreamGood(std.ios_base* a)
+    {
+        int flag;
+        if (GetStreamState(a) == 0)
+        {
+            flag = 1;
+        }
+        else
+        {
+            flag = 0;
+        }
+        bool result = flag != 0;
+        return result;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StreamEof(std.ios_base* a)
+    {
+        // Bit 1 is the end-of-file bit. Bits 2 and 4, tested with the mask 6 in StreamFail, are
+        // the fail and bad bits. StreamGood is true only when all state bits are clear.
+        bool result = unchecked(GetStreamState(a) & 1) != 0;
+        return result;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StreamFail(std.ios_base* a)
+    {
+        int flag;
+        if (unchecked(GetStreamState(a) & 6) != 0)
+        {
+            flag = 1;
+        }
+        else
+        {
+            flag = 0;
+        }
+        bool result = flag != 0;
+        return result;
+    }
+    /// <summary>
+    /// This sets the defaults: flags 513, precision 6, width 0, and no callbacks or storage arrays.
+    /// The state is cleared before a locale is allocated. If the 4-byte allocation fails, _Ploc
+    /// stays null and no error is raised.
+    /// </summary>
+    internal static void InitIosBase(std.ios_base* a)
+    {
+        a->_Ploc = null;
+        a->_Stdstr = 0;
+        a->_Except = 0;
+        a->_Fmtfl = 513;
+        a->_Prec = 6;
+        a->_Wide = 0;
+        a->_Arr = null;
+        a->_Calls = null;
+        SetStreamState(a, 0);
+        std.locale* loc;
+        std.locale* newLocale = (std.locale*)@new(4u);
+        if (newLocale != null)
+        {
+            loc = ConstructLocale(newLocale);
+        }
+        else
+        {
+            loc = null;
+        }
+        a->_Ploc = loc;
+    }
+    internal static std.de* WriteEndl(std.de* _Ostr)
+    {
+        jsu(_Ostr, 10);
+        jsv(_Ostr);
+        return _Ostr;
+    }
+    internal static void DestroySentry(std.db.sentry* a)
+    {
+        jtd((std.db._Sentry_base*)a);
+    }
+    /// <summary>
+    /// fgetc returns -1 at end of file or on error. Any other value is a byte, which is narrowed to
+    /// sbyte only after the check, so a 0xFF byte is not mistaken for end of file.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ReadByte(sbyte* _Byte, _iobuf* _File)
+    {
+        bool result;
+        int ch = fgetc(_File);
+        if (ch == -1)
+        {
+            result = false;
+        }
+        else
+        {
+            *_Byte = (sbyte)ch;
+            result = true;
+        }
+        return result;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool WriteByte(sbyte _Byte, _iobuf* _File)
+    {
+        int flag;
+        if (fputc(_Byte, _File) != -1)
+        {
+            flag = 1;
+        }
+        else
+        {
+            flag = 0;
+        }
+        bool result = flag != 0;
+        return result;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool UngetByte(sbyte* _Byte, _iobuf* _File)
+    {
+        int flag;
+        // The byte is widened through byte before the call so that a negative sbyte does not
+        // become -1, which would look like a failure.
+        if (ungetc((byte)(*_Byte), _File) != -1)
+        {
+            flag = 1;
+        }
+        else
+        {
+            flag = 0;
+        }
+        bool result = flag != 0;
+        return result;
+    }
+    /// <summary>
+    /// The ios part sits at a fixed byte offset (88 here, 84 in the output stream). These offsets
+    /// must match the struct layout exactly. The stream-specific teardown runs before the shared
+    /// ios teardown.
+    /// </summary>
+    internal static void DestroyInputFileStream(std.mh* a)
+    {
+        std.df* ios = (std.df*)((byte*)a + 88);
+        jtg((std.mh*)ios);
+        eja(ios);
+    }
+    internal static void* DeleteOrderItem(OrderItem* a, uint _P)
+    {
+        DestroyOrderItem(a);
+        if (0u != (_P & 1u))
+        {
+            delete(a);
+        }
+        return a;
+    }
+    internal static void DestroyOutputFileStream(std.mi* a)
+    {
+        std.df* ios = (std.df*)((byte*)a + 84);
+        jtu((std.mi*)ios);
+        eja(ios);
+    }
+    internal static std.cv* AssignCString(std.cv* a, sbyte* _Ptr)
+    {
+        std.cv* result = AssignString(a, _Ptr);
+        return result;
+    }
+    internal static int CompareString(std.cv* a, sbyte* _Ptr)
+    {
+        int result = CompareString(a, 0u, (uint)a->_Mysize, _Ptr, eca(_Ptr));
+        return result;
+    }
+    /// <summary>
+    /// The new bits are ORed onto the current state, so this only ever sets bits. A zero _State
+    /// does nothing.
+    /// </summary>
+    internal static void SetStateBits(std.df* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
+    {
+        if (0 != _State)
+        {
+            ClearState(a, GetStreamState((std.ios_base*)a) | _State, _Reraise);
+        }
+    }
+    internal static std.dg* GetStreamBuffer(std.df* a)
+    {
+        std.dg* result = a->_Mystrbuf;
+        return result;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SentryOk(std.db.sentry* a)
+    {
+        bool result = a->_Ok != 0;
+        return result;
+    }
+    /// <summary>
+    /// A null buffer with a zero count selects mode 4 for setvbuf. Any other pair selects mode 0
+    /// with the given buffer. The get and put pointers are rebound to the FILE only when setvbuf
+    /// succeeds. The method returns null when no file is open or setvbuf fails.
+    /// </summary>
+    internal static std.dg* SetFileBuffer(std.mj* a, sbyte* _Buffer, int _Count)
+    {
+        if (a->_Myfile != null)
+        {
+            int mode;
+            if (_Buffer == null && _Count == 0)
+            {
+                mode = 4;
+            }
+            else
+            {
+                mode = 0;
+            }
+            if (setvbuf(a->_Myfile, _Buffer, mode, (uint)_Count) == 0)
+            {
+                InitFileBuffer(a, a->_Myfile, std.mj._Initfl._Openfl);
+                return (std.dg*)a;
+            }
+        }
+        return null;
+    }
+    internal static void ImbueFileBuffer(std.mj* a, std.locale* _Loc)
+    {
+        InitCodeConverter(a, epy(_Loc));
+    }
+    internal static std.cv* AssignString(std.cv* a, sbyte* _Ptr)
+    {
+        std.cv* result = eom(a, _Ptr, eca(_Ptr));
+        return result;
+    }
+    /// <summary>
+    /// An _Off past the end calls edq(). _N0 is clipped to the characters left after _Off. The
+    /// bytes are compared over the shorter of the two lengths, and when they are equal the shorter
+    /// string orders first. For example, "abc" against "abcd" compares 3 equal bytes, then returns
+    /// -1 because 3 &lt; 4.
+    /// </summary>
+    internal static int CompareString(std.cv* a, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
+    {
+        if ((uint)a->_Mysize < _Off)
+        {
+            edq();
+        }
+        if ((uint)(a->_Mysize - (int)_Off) < _N0)
+        {
+            _N0 = (uint)a->_Mysize - _Off;
+        }
+        uint num = _N0 < _Count ? _N0 : _Count;
+        uint num2 = (uint)CompareChars(emw(a) + (int)_Off, _Ptr, num);
+        int result;
+        if (0u != num2)
+        {
+            result = (int)num2;
+        }
+        else
+        {
+            int order;
+            if (_N0 < _Count)
+            {
+                order = -1;
+            }
+            else
+            {
+                int same;
+                if (_N0 == _Count)
+                {
+                    same = 0;
+                }
+                else
+                {
+                    same = 1;
+                }
+                order = same;
+            }
+            result = order;
+        }
+        return result;
+    }
+    /// <summary>
+    /// A stream with no buffer always keeps bit 4 set, whatever state is asked for.
+    /// </summary>
+    internal static void ClearState(std.df* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
+    {
+        int state;
+        if (a->_Mystrbuf == null)
+        {
+            state = _State | 4;
+        }
+        else
+        {
+            state = _State;
+        }
+        jsd((std.ios_base*)a, state, _Reraise);
+    }
+    internal static sbyte GetFillChar(std.df* a)
+    {
+        sbyte result = a->_Fillch;
+        return result;
+    }
+    internal static void UnlockStreamBuffer(std.dg* a)
+    {
+        UnlockMutex(&a->_Mylock);
+    }
+    /// <summary>
+    /// This tries both jut and fclose even if jut fails. Either failure makes the result null. The
+    /// buffer is reset to the closed state in every path, including when no file was open.
+    /// </summary>
+    internal static std.mj* CloseFile(std.mj* a)
+    {
+        std.mj* result = a;
+        if (a->_Myfile == null)
+        {
+            result = null;
+        }
+        else
+        {
+            if (!jut(a))
+            {
+                result = null;
+            }
+            if (fclose(a->_Myfile) != 0)
+            {
+                result = null;
+            }
+        }
+        InitFileBuffer(a, null, std.mj._Initfl._Closefl);
+        return result;
+    }
+    /// <summary>
+    /// The get and put areas both point at the FILE's own base, ptr and cnt fields, so reads and
+    /// writes share the C runtime buffer. With a null file, the pointers stay on the object's own
+    /// fields, which are zeroed. The converter is always dropped, and ImbueFileBuffer sets it
+    /// again.
+    /// </summary>
+    internal static void InitFileBuffer(std.mj* a, _iobuf* _File, std.mj._Initfl _Which)
+    {
+        int on = _Which == std.mj._Initfl._Openfl ? 1 : 0;
+        a->_Closef = (sbyte)on;
+        a->_Wrotesome = 0;
+        InitBufferPointers((std.dg*)a);
+        if (_File != null)
+        {
+            sbyte** pBase = &_File->_base;
+            sbyte** pNext = &_File->_ptr;
+            int* pCount = &_File->_cnt;
+            InitBufferPointers((std.dg*)a, pBase, pNext, pCount, pBase, pNext, pCount);
+        }
+        a->_Myfile = _File;
+        a->_State = cvi;
+        a->_Pcvt = null;
+    }
+    /// <summary>
+    /// When jsa reports true, no converter is kept. Otherwise the converter is stored and the
+    /// buffer pointers are reset to the object's own fields, so they are no longer tied to the
+    /// FILE.
+    /// </summary>
+    internal static void InitCodeConverter(std.mj* a, std.dt* _Newpcvt)
+    {
+        if (jsa((std.codecvt_base*)_Newpcvt))
+        {
+            a->_Pcvt = null;
+        }
+        else
+        {
+            a->_Pcvt = _Newpcvt;
+            InitBufferPointers((std.dg*)a);
+        }
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool OutputSentryOk(std.de.sentry* a)
+    {
+        bool result = a->_Ok != 0;
+        return result;
+    }
+    internal static std.av* InitOutputIterator(std.av* a, std.dg* _Sb)
+    {
+        a->_Failed = 0;
+        a->_Strbuf = _Sb;
+        return a;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool OutputIteratorFailed(std.av* a)
+    {
+        bool result = a->_Failed != 0;
+        return result;
+    }
+    /// <summary>
+    /// With a null buffer, _Got is set to 1.
+    /// </summary>
+    internal static std.dq* InitInputIterator(std.dq* a, std.dg* _Sb)
+    {
+        a->_Strbuf = _Sb;
+        int on;
+        if (_Sb == null)
+        {
+            on = 1;
+        }
+        else
+        {
+            on = 0;
+        }
+        a->_Got = (sbyte)on;
+        return a;
+    }
+    internal static std.dn* InitFilePosition(std.dn* a, int _State, long _Fileposition)
+    {
+        a->_Fpos = 0;
+        a->_Myoff = _Fileposition;
+        a->_Mystate = _State;
+        return a;
+    }
+    internal static int GetPositionState(std.dn* a)
+    {
+        int state = a->_Mystate;
+        return state;
+    }
+    internal static long GetPositionOffset(std.dn* a)
+    {
+        long off = a->_Myoff;
+        return off;
+    }
+    /// <summary>
+    /// Adding the 64-bit offset to an int truncates it, so the result is wrong for offsets beyond
+    /// the int range.
+    /// </summary>
+    internal static int GetPosition(std.dn* a)
+    {
+        int result = a->_Fpos + (int)a->_Myoff;
+        return result;
+    }
+    internal static std.de* GetTiedStream(std.df* a)
+    {
+        std.de* tiedStream = a->_Tiestr;
+        return tiedStream;
+    }
+    /// <summary>
+    /// The fill character is jvs(a, 32), with 32 being the space. A null buffer sets bit 4 right
+    /// away, so the stream starts out failed.
+    /// </summary>
+    internal static void InitIos(std.df* a, std.dg* _Strbuf, [MarshalAs(UnmanagedType.U1)] bool _Isstd)
+    {
+        InitIosBase((std.ios_base*)a);
+        a->_Mystrbuf = _Strbuf;
+        a->_Tiestr = null;
+        a->_Fillch = jvs(a, 32);
+        if (a->_Mystrbuf == null)
+        {
+            SetStateBits(a, 4, false);
+        }
+        if (_Isstd)
+        {
+            kso((std.ios_base*)a);
+        }
+        else
+        {
+            ((std.ios_base*)a)->_Stdstr = 0;
+        }
+    }
+    internal static void LockStreamBuffer(std.dg* a)
+    {
+        LockMutex(&a->_Mylock);
+    }
+    /// <summary>
+    /// The indirect pointers are aimed at the object's own fields, then zeroed through jvt and jul.
+    /// This order matters: zeroing first would write through stale pointers.
+    /// </summary>
+    internal static void InitBufferPointers(std.dg* a)
+    {
+        a->_IGfirst = &a->_Gfirst;
+        a->_IPfirst = &a->_Pfirst;
+        a->_IGnext = &a->_Gnext;
+        a->_IPnext = &a->_Pnext;
+        a->_IGcount = &a->_Gcount;
+        a->_IPcount = &a->_Pcount;
+        jvt(a, 0, 0);
+        jul(a, 0, 0, 0);
+    }
+    internal static void InitBufferPointers(std.dg* a, sbyte** _Gf, sbyte** _Gn, int* _Gc, sbyte** _Pf, sbyte** _Pn, int* _Pc)
+    {
+        a->_IGfirst = _Gf;
+        a->_IPfirst = _Pf;
+        a->_IGnext = _Gn;
+        a->_IPnext = _Pn;
+        a->_IGcount = _Gc;
+        a->_IPcount = _Pc;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StringEquals(std.cv* _Left, sbyte* _Right)
+    {
+        int flag;
+        if (CompareString(_Left, _Right) == 0)
+        {
+            flag = 1;
+        }
+        else
+        {
+            flag = 0;
+        }
+        bool result = flag != 0;
+        return result;
+    }
+    /// <summary>
+    /// An offset equal to the size is allowed and points at the terminator position. Any larger
+    /// offset calls _invalid_parameter_noinfo.
+    /// </summary>
+    internal static sbyte* StringAt(std.cv* a, uint _Off)
+    {
+        if (_Off > (uint)a->_Mysize)
+        {
+            _invalid_parameter_noinfo();
+        }
+        sbyte* result = emw(a) + (int)_Off;
+        return result;
+    }
+    internal static void SetItemPrice(Item* a, double p)
+    {
+        a->Prix = p;
+    }
+    internal static double GetItemPrice(Item* a)
+    {
+        double prix = a->Prix;
+        return prix;
+    }
+    internal static void SetItemNumber(Item* a, int i)
+    {
+        a->Number = i;
+    }
+    internal static int GetItemNumber(Item* a)
+    {
+        int number = a->Number;
+        return number;
+    }
+    internal static void SetItemNext(Item* a, Item* i)
+    {
+        a->Next = i;
+    }
+    internal static Item* GetItemNext(Item* a)
+    {
+        Item* next = a->Next;
+        return next;
+    }
+    internal static void AppendItem(Item* a, Item* i)
+    {
+        if (a->Next == null)
+        {
+            a->Next = i;
+        }
+        else
+        {
+            AppendItem(a->Next, i);
+        }
+    }
+    internal static OrderItem* InitOrderItem(OrderItem* t)
+    {
+        t->It = null;
+        t->Next = null;
+        return t;
+    }
+    internal static void SetOrderItemNext(OrderItem* a, OrderItem* n)
+    {
+        a->Next = n;
+    }
+    internal static OrderItem* GetOrderItemNext(OrderItem* a)
+    {
+        OrderItem* next = a->Next;
+        return next;
+    }
+    internal static void AppendOrderItem(OrderItem* a, OrderItem* i)
+    {
+        if (a->Next == null)
+        {
+            a->Next = i;
+        }
+        else
+        {
+            AppendOrderItem(a->Next, i);
+        }
+    }
+    internal static void SetOrderItemQuantity(OrderItem* a, int q)
+    {
+        a->Quantity = q;
+    }
+    internal static int GetOrderItemQuantity(OrderItem* a)
+    {
+        int quantity = a->Quantity;
+        return quantity;
+    }
+    internal static void SetOrderItemItem(OrderItem* a, Item* i)
+    {
+        a->It = i;
+    }
+    internal static Item* GetOrderItemItem(OrderItem* a)
+    {
+        Item* it = a->It;
+        return it;
+    }
+    internal static void SetOrderItemTotalPrice(OrderItem* a, double tp)
+    {
+        a->Tprice = tp;
+    }
+    internal static double GetOrderItemTotalPrice(OrderItem* a)
+    {
+        double tprice = a->Tprice;
+        return tprice;
+    }
+    /// <summary>
+    /// Deleting a node frees the rest of the chain recursively, one stack frame per node, together
+    /// with each linked Item. An Item that is shared with a category list or another order would
+    /// therefore be freed twice, so each OrderItem needs its own Item.
+    /// </summary>
+    internal static void DestroyOrderItem(OrderItem* a)
+    {
+        OrderItem* next = a->Next;
+        void* result;
+        if (next != null)
+        {
+            result = DeleteOrderItem(next, 1u);
+        }
+        Item* it = a->It;
+        void* result2;
+        if (it != null)
+        {
+            result2 = DeleteItem(it, 1u);
+        }
+    }
+    internal static void SetOrderAmount(OrderTotal* c, double a)
+    {
+        c->Amount = a;
+    }
+    internal static void SetOrderNetAmount(OrderTotal* c, double a)
+    {
+        c->NetAmount = a;
+    }
+    internal static void SetOrderTax(OrderTotal* c, double a)
+    {
+        c->Tax = a;
+    }
+    internal static void SetOrderTotal(OrderTotal* c, double a)
+    {
+        c->Total = a;
+    }
+    internal static void SetOrderItemsCount(OrderTotal* c, int a)
+    {
+        c->ItemsCount = a;
+    }
+    internal static void SetOrderShipping(OrderTotal* c, double a)
+    {
+        c->Shipping = a;
+    }
+    internal static void SetOrderDiscount(OrderTotal* c, double a)
+    {
+        c->Discount = a;
+    }
+    internal static double GetOrderAmount(OrderTotal* a)
+    {
+        double amount = a->Amount;
+        return amount;
+    }
+    internal static double GetOrderNetAmount(OrderTotal* a)
+    {
+        double netAmount = a->NetAmount;
+        return netAmount;
+    }
+    internal static double GetOrderTax(OrderTotal* a)
+    {
+        double tax = a->Tax;
+        return tax;
+    }
+    internal static double GetOrderTotal(OrderTotal* a)
+    {
+        double total = a->Total;
+        return total;
+    }
+    internal static int GetOrderItemsCount(OrderTotal* a)
+    {
+        int itemsCount = a->ItemsCount;
+        return itemsCount;
+    }
+    internal static double GetOrderShipping(OrderTotal* a)
+    {
+        double shipping = a->Shipping;
+        return shipping;
+    }
+    internal static double GetOrderDiscount(OrderTotal* a)
+    {
+        double discount = a->Discount;
+        return discount;
+    }
+    internal static void SetOrderNumber(OrderTotal* c, int a)
+    {
+        c->Number = a;
+    }
+    internal static int GetOrderNumber(OrderTotal* a)
+    {
+        int number = a->Number;
+        return number;
+    }
+    internal static void SetOrderCustomer(OrderTotal* a, CustomerInfo* c)
+    {
+        a->Customer = c;
+    }
+    internal static CustomerInfo* GetOrderCustomer(OrderTotal* a)
+    {
+        CustomerInfo* customer = a->Customer;
+        return customer;
+    }
+    internal static void SetOrderPayment(OrderTotal* a, Payment* p)
+    {
+        a->Payment = p;
+    }
+    internal static Payment* GetOrderPayment(OrderTotal* a)
+    {
+        Payment* payment = a->Payment;
+        return payment;
+    }
+    internal static void SetOrderItems(OrderTotal* a, OrderItem* o)
+    {
+        a->Items = o;
+    }
+    internal static OrderItem* GetOrderItems(OrderTotal* a)
+    {
+        OrderItem* items = a->Items;
+        return items;
+    }
+    internal static void SetOrderNext(OrderTotal* a, OrderTotal* n)
+    {
+        a->Next = n;
+    }
+    internal static OrderTotal* GetOrderNext(OrderTotal* a)
+    {
+        OrderTotal* next = a->Next;
+        return next;
+    }
+    internal static void AppendOrder(OrderTotal* a, OrderTotal* n)
+    {
+        if (a->Next == null)
+        {
+            a->Next = n;
+        }
+        else
+        {
+            AppendOrder(a->Next, n);
+        }
+    }
+    internal static void SetOrderUp(OrderTotal* a, OrderTotal* n)
+    {
+        a->Up = n;
+    }
+    internal static OrderTotal* GetOrderUp(OrderTotal* a)
+    {
+        OrderTotal* up = a->Up;
+        return up;
+    }
+}
