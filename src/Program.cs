@@ -993,4 +993,11 @@ internal unsafe partial class Module1
         OrderTotal* up = a->Up;
         return up;
     }
+    [STAThread]
+    internal static void Main()
+    {
+        Application.EnableVisualStyles();
+        Application.SetCompatibleTextRenderingDefault(false);
+        Application.Run(new pos.ModifyMenuForm());
+    }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -10,7 +12,7 @@ namespace pos
     public partial class ModifyMenuForm : Form
     {
         /// <summary>
-        /// Head of the category chain, linked through CategoryGetNext and CategorySetNext. Every
+        /// Head of the category chain, linked through GetCatNext and SetCatNext. Every
         /// reorder, add or delete that touches the first node must also update this field.
         /// </summary>
         private unsafe Cat* Category;
@@ -300,6 +302,119 @@ namespace pos
             return selectedIndex;
         }
 
+        /// <summary>
+        /// Reads category.txt from the working directory, one category a line, into the chain in
+        /// file order. A missing file leaves the menu empty.
+        /// </summary>
+        public unsafe void getCatFile()
+        {
+            if (!File.Exists("category.txt"))
+            {
+                return;
+            }
+            foreach (string line in File.ReadAllLines("category.txt"))
+            {
+                string[] fields = line.Split('\t');
+                Cat* category = (Cat*)Module1.@new((uint)sizeof(Cat));
+                *category = new Cat();
+                Module1.SetCatNumber(category, int.Parse(fields[0]));
+                Module1.SetCatType(category, int.Parse(fields[1]));
+                category->FirstLanguage = (sbyte*)Marshal.StringToHGlobalAnsi(fields[2]);
+                category->SecondLanguage = (sbyte*)Marshal.StringToHGlobalAnsi(fields[3]);
+                if (this.Category == null)
+                {
+                    this.Category = category;
+                }
+                else
+                {
+                    Module1.AppendCat(this.Category, category);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads item.txt and adds each item to the category with its category number. A line
+        /// whose category is not in the menu is skipped.
+        /// </summary>
+        public unsafe void getItemFile()
+        {
+            if (!File.Exists("item.txt"))
+            {
+                return;
+            }
+            foreach (string line in File.ReadAllLines("item.txt"))
+            {
+                string[] fields = line.Split('\t');
+                int categoryNumber = int.Parse(fields[0]);
+                Cat* category = this.Category;
+                while ((category != null) && (Module1.GetCatNumber(category) != categoryNumber))
+                {
+                    category = Module1.GetCatNext(category);
+                }
+                if (category != null)
+                {
+                    Item* item = (Item*)Module1.@new((uint)sizeof(Item));
+                    *item = new Item();
+                    Module1.SetItemNumber(item, int.Parse(fields[1]));
+                    Module1.SetItemPrice(item, double.Parse(fields[2], CultureInfo.InvariantCulture));
+                    item->FirstLanguage = (sbyte*)Marshal.StringToHGlobalAnsi(fields[3]);
+                    item->SecondLanguage = (sbyte*)Marshal.StringToHGlobalAnsi(fields[4]);
+                    Module1.AddCatItem(category, item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Row i of lstCategory shows the i-th category of the chain.
+        /// </summary>
+        public unsafe void loadCategory()
+        {
+            this.lstCategory.Items.Clear();
+            for (Cat* category = this.Category; category != null; category = Module1.GetCatNext(category))
+            {
+                ListViewItem row = new ListViewItem(new string(category->FirstLanguage));
+                row.SubItems.Add(new string(category->SecondLanguage));
+                this.lstCategory.Items.Add(row);
+            }
+        }
+
+        /// <summary>
+        /// Row i of lstItem shows the i-th item of the category. A null category leaves it empty.
+        /// </summary>
+        internal unsafe void loadItem(Cat* category)
+        {
+            this.lstItem.Items.Clear();
+            if (category != null)
+            {
+                for (Item* item = Module1.GetCatItems(category); item != null; item = Module1.GetItemNext(item))
+                {
+                    ListViewItem row = new ListViewItem(new string(item->FirstLanguage));
+                    row.SubItems.Add(new string(item->SecondLanguage));
+                    this.lstItem.Items.Add(row);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes both chains back in their current order, each item with its category's number.
+        /// </summary>
+        public unsafe void Save()
+        {
+            List<string> categoryLines = new List<string>();
+            List<string> itemLines = new List<string>();
+            for (Cat* category = this.Category; category != null; category = Module1.GetCatNext(category))
+            {
+                int number = Module1.GetCatNumber(category);
+                categoryLines.Add(number + "\t" + Module1.GetCatType(category) + "\t" + new string(category->FirstLanguage) + "\t" + new string(category->SecondLanguage));
+                for (Item* item = Module1.GetCatItems(category); item != null; item = Module1.GetItemNext(item))
+                {
+                    itemLines.Add(number + "\t" + Module1.GetItemNumber(item) + "\t" + Module1.GetItemPrice(item).ToString("R", CultureInfo.InvariantCulture) + "\t" + new string(item->FirstLanguage) + "\t" + new string(item->SecondLanguage));
+                }
+            }
+            File.WriteAllLines("category.txt", categoryLines);
+            File.WriteAllLines("item.txt", itemLines);
+        }
+
         public unsafe void categorySelected()
         {
             if (this.Category != null)
@@ -315,7 +430,7 @@ namespace pos
                     {
                         if (this.currentCategory != null)
                         {
-                            this.currentCategory = MenuNative.CategoryGetNext(this.currentCategory);
+                            this.currentCategory = Module1.GetCatNext(this.currentCategory);
                         }
                     }
                     this.loadItem(this.currentCategory);
@@ -334,14 +449,14 @@ namespace pos
                 selectedItemIndex = this.findSelectedItemIndex(selectedItemIndex);
                 if (selectedItemIndex != -1)
                 {
-                    this.currentItem = MenuNative.CategoryGetItems(this.currentCategory);
+                    this.currentItem = Module1.GetCatItems(this.currentCategory);
                     // Assumes row i in lstItem is the i-th node of the current category's item
                     // chain.
                     for (int i = 0; i < selectedItemIndex; i++)
                     {
                         if (this.currentItem != null)
                         {
-                            this.currentItem = MenuNative.ItemGetNext(this.currentItem);
+                            this.currentItem = Module1.GetItemNext(this.currentItem);
                         }
                     }
                 }
@@ -364,9 +479,9 @@ namespace pos
                     if (selectedCategoryIndex == 1)
                     {
                         Cat* oldFirst = this.Category;
-                        this.Category = MenuNative.CategoryGetNext(this.Category);
-                        MenuNative.CategorySetNext(oldFirst, MenuNative.CategoryGetNext(this.Category));
-                        MenuNative.CategorySetNext(this.Category, oldFirst);
+                        this.Category = Module1.GetCatNext(this.Category);
+                        Module1.SetCatNext(oldFirst, Module1.GetCatNext(this.Category));
+                        Module1.SetCatNext(this.Category, oldFirst);
                     }
                     else
                     {
@@ -378,16 +493,16 @@ namespace pos
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.CategoryGetNext(previous);
+                                previous = Module1.GetCatNext(previous);
                             }
                         }
-                        Cat* first = MenuNative.CategoryGetNext(previous);
-                        Cat* second = MenuNative.CategoryGetNext(first);
-                        MenuNative.CategorySetNext(previous, second);
+                        Cat* first = Module1.GetCatNext(previous);
+                        Cat* second = Module1.GetCatNext(first);
+                        Module1.SetCatNext(previous, second);
                         // This reads second's successor before the next line overwrites it.
                         // Swapping the two lines would make C point to itself.
-                        MenuNative.CategorySetNext(first, MenuNative.CategoryGetNext(second));
-                        MenuNative.CategorySetNext(second, first);
+                        Module1.SetCatNext(first, Module1.GetCatNext(second));
+                        Module1.SetCatNext(second, first);
                     }
                     this.loadCategory();
                 }
@@ -406,9 +521,9 @@ namespace pos
                     if (selectedCategoryIndex == 0)
                     {
                         Cat* oldFirst = this.Category;
-                        this.Category = MenuNative.CategoryGetNext(this.Category);
-                        MenuNative.CategorySetNext(oldFirst, MenuNative.CategoryGetNext(this.Category));
-                        MenuNative.CategorySetNext(this.Category, oldFirst);
+                        this.Category = Module1.GetCatNext(this.Category);
+                        Module1.SetCatNext(oldFirst, Module1.GetCatNext(this.Category));
+                        Module1.SetCatNext(this.Category, oldFirst);
                     }
                     else
                     {
@@ -421,17 +536,17 @@ namespace pos
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.CategoryGetNext(previous);
+                                previous = Module1.GetCatNext(previous);
                             }
                             i++;
                         }
-                        Cat* first = MenuNative.CategoryGetNext(previous);
-                        Cat* second = MenuNative.CategoryGetNext(first);
+                        Cat* first = Module1.GetCatNext(previous);
+                        Cat* second = Module1.GetCatNext(first);
                         // This must run before second is relinked, because it reads second's old
                         // successor.
-                        MenuNative.CategorySetNext(first, MenuNative.CategoryGetNext(second));
-                        MenuNative.CategorySetNext(second, first);
-                        MenuNative.CategorySetNext(previous, second);
+                        Module1.SetCatNext(first, Module1.GetCatNext(second));
+                        Module1.SetCatNext(second, first);
+                        Module1.SetCatNext(previous, second);
                     }
                     this.loadCategory();
                 }
@@ -450,28 +565,28 @@ namespace pos
                     {
                         // Both pointers start at the item head. newFirst then advances one step
                         // and becomes the head, and the category is repointed at it.
-                        Item* oldFirst = MenuNative.CategoryGetItems(this.currentCategory);
-                        Item* newFirst = MenuNative.CategoryGetItems(this.currentCategory);
-                        newFirst = MenuNative.ItemGetNext(newFirst);
-                        MenuNative.ItemSetNext(oldFirst, MenuNative.ItemGetNext(newFirst));
-                        MenuNative.ItemSetNext(newFirst, oldFirst);
-                        MenuNative.CategorySetItems(this.currentCategory, newFirst);
+                        Item* oldFirst = Module1.GetCatItems(this.currentCategory);
+                        Item* newFirst = Module1.GetCatItems(this.currentCategory);
+                        newFirst = Module1.GetItemNext(newFirst);
+                        Module1.SetItemNext(oldFirst, Module1.GetItemNext(newFirst));
+                        Module1.SetItemNext(newFirst, oldFirst);
+                        Module1.SetCatItems(this.currentCategory, newFirst);
                     }
                     else
                     {
-                        Item* previous = MenuNative.CategoryGetItems(this.currentCategory);
+                        Item* previous = Module1.GetCatItems(this.currentCategory);
                         for (int i = 0; i < (selectedItemIndex - 2); i++)
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.ItemGetNext(previous);
+                                previous = Module1.GetItemNext(previous);
                             }
                         }
-                        Item* first = MenuNative.ItemGetNext(previous);
-                        Item* second = MenuNative.ItemGetNext(first);
-                        MenuNative.ItemSetNext(previous, second);
-                        MenuNative.ItemSetNext(first, MenuNative.ItemGetNext(second));
-                        MenuNative.ItemSetNext(second, first);
+                        Item* first = Module1.GetItemNext(previous);
+                        Item* second = Module1.GetItemNext(first);
+                        Module1.SetItemNext(previous, second);
+                        Module1.SetItemNext(first, Module1.GetItemNext(second));
+                        Module1.SetItemNext(second, first);
                     }
                     this.loadItem(this.currentCategory);
                 }
@@ -488,30 +603,30 @@ namespace pos
                 {
                     if (selectedItemIndex == 0)
                     {
-                        Item* oldFirst = MenuNative.CategoryGetItems(this.currentCategory);
-                        Item* newFirst = MenuNative.CategoryGetItems(this.currentCategory);
-                        newFirst = MenuNative.ItemGetNext(newFirst);
-                        MenuNative.ItemSetNext(oldFirst, MenuNative.ItemGetNext(newFirst));
-                        MenuNative.ItemSetNext(newFirst, oldFirst);
-                        MenuNative.CategorySetItems(this.currentCategory, newFirst);
+                        Item* oldFirst = Module1.GetCatItems(this.currentCategory);
+                        Item* newFirst = Module1.GetCatItems(this.currentCategory);
+                        newFirst = Module1.GetItemNext(newFirst);
+                        Module1.SetItemNext(oldFirst, Module1.GetItemNext(newFirst));
+                        Module1.SetItemNext(newFirst, oldFirst);
+                        Module1.SetCatItems(this.currentCategory, newFirst);
                     }
                     else
                     {
-                        Item* previous = MenuNative.CategoryGetItems(this.currentCategory);
+                        Item* previous = Module1.GetCatItems(this.currentCategory);
                         int i = 0;
                         while (i < (selectedItemIndex - 1))
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.ItemGetNext(previous);
+                                previous = Module1.GetItemNext(previous);
                             }
                             i++;
                         }
-                        Item* first = MenuNative.ItemGetNext(previous);
-                        Item* second = MenuNative.ItemGetNext(first);
-                        MenuNative.ItemSetNext(first, MenuNative.ItemGetNext(second));
-                        MenuNative.ItemSetNext(second, first);
-                        MenuNative.ItemSetNext(previous, second);
+                        Item* first = Module1.GetItemNext(previous);
+                        Item* second = Module1.GetItemNext(first);
+                        Module1.SetItemNext(first, Module1.GetItemNext(second));
+                        Module1.SetItemNext(second, first);
+                        Module1.SetItemNext(previous, second);
                     }
                     this.loadItem(this.currentCategory);
                 }
@@ -531,7 +646,7 @@ namespace pos
             }
             else
             {
-                MenuNative.CategoryAppend(this.Category, category);
+                Module1.AppendCat(this.Category, category);
             }
             form.Close();
             this.loadCategory();
@@ -550,13 +665,13 @@ namespace pos
                         Cat* removed = this.Category;
                         // Read the successor before detaching, because the next call cuts the link
                         // that leads to the rest of the chain.
-                        this.Category = MenuNative.CategoryGetNext(this.Category);
+                        this.Category = Module1.GetCatNext(this.Category);
                         // Detaching first means the removed node no longer points into the live
-                        // chain when CategoryDelete receives it.
-                        MenuNative.CategorySetNext(removed, null);
+                        // chain when DeleteCat receives it.
+                        Module1.SetCatNext(removed, null);
                         if (removed != null)
                         {
-                            MenuNative.CategoryDelete(removed);
+                            Module1.DeleteCat(removed, 1u);
                         }
                     }
                     else
@@ -567,18 +682,18 @@ namespace pos
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.CategoryGetNext(previous);
+                                previous = Module1.GetCatNext(previous);
                             }
                             i++;
                         }
-                        Cat* removed = MenuNative.CategoryGetNext(previous);
+                        Cat* removed = Module1.GetCatNext(previous);
                         // Bridges over the removed node before its own link is cleared. Reversing
                         // these two lines would lose the tail.
-                        MenuNative.CategorySetNext(previous, MenuNative.CategoryGetNext(removed));
-                        MenuNative.CategorySetNext(removed, null);
+                        Module1.SetCatNext(previous, Module1.GetCatNext(removed));
+                        Module1.SetCatNext(removed, null);
                         if (removed != null)
                         {
-                            MenuNative.CategoryDelete(removed);
+                            Module1.DeleteCat(removed, 1u);
                         }
                     }
                     this.loadCategory();
@@ -592,7 +707,7 @@ namespace pos
 
         public unsafe void ModifyCategory()
         {
-            if (this.Category != null)
+            if (this.currentCategory != null)
             {
                 ModifyCategoryForm form = new ModifyCategoryForm();
                 form.Category = this.currentCategory;
@@ -607,20 +722,20 @@ namespace pos
 
         public unsafe void AddItem()
         {
-            if (this.Category != null)
+            if (this.currentCategory != null)
             {
                 ModifyItemForm form = new ModifyItemForm();
                 form.ShowDialog();
                 Item* items = form.Items;
                 // The first item of an empty category becomes its item head. Later items are
                 // appended at the end.
-                if (MenuNative.CategoryGetItems(this.currentCategory) == null)
+                if (Module1.GetCatItems(this.currentCategory) == null)
                 {
-                    MenuNative.CategorySetItems(this.currentCategory, items);
+                    Module1.SetCatItems(this.currentCategory, items);
                 }
                 else
                 {
-                    MenuNative.ItemAppend(MenuNative.CategoryGetItems(this.currentCategory), items);
+                    Module1.AppendItem(Module1.GetCatItems(this.currentCategory), items);
                 }
                 form.Close();
                 this.loadItem(this.currentCategory);
@@ -637,37 +752,37 @@ namespace pos
                 {
                     if (selectedItemIndex == 0)
                     {
-                        Item* newFirst = MenuNative.CategoryGetItems(this.currentCategory);
-                        Item* removed = MenuNative.CategoryGetItems(this.currentCategory);
+                        Item* newFirst = Module1.GetCatItems(this.currentCategory);
+                        Item* removed = Module1.GetCatItems(this.currentCategory);
                         // The successor is taken before ItemSetNext clears the removed node's
                         // link. It becomes the new head of the category's item chain.
-                        newFirst = MenuNative.ItemGetNext(newFirst);
-                        MenuNative.ItemSetNext(removed, null);
+                        newFirst = Module1.GetItemNext(newFirst);
+                        Module1.SetItemNext(removed, null);
                         if (removed != null)
                         {
-                            MenuNative.ItemDelete(removed);
+                            Module1.DeleteItem(removed, 1u);
                         }
-                        MenuNative.CategorySetItems(this.currentCategory, newFirst);
+                        Module1.SetCatItems(this.currentCategory, newFirst);
                     }
                     else
                     {
-                        Item* previous = MenuNative.CategoryGetItems(this.currentCategory);
+                        Item* previous = Module1.GetCatItems(this.currentCategory);
                         int i = 0;
                         while (i < (selectedItemIndex - 1))
                         {
                             if (previous != null)
                             {
-                                previous = MenuNative.ItemGetNext(previous);
+                                previous = Module1.GetItemNext(previous);
                             }
                             i++;
                         }
-                        Item* removed = MenuNative.ItemGetNext(previous);
+                        Item* removed = Module1.GetItemNext(previous);
                         // Reads removed's successor before that link is cleared on the next line.
-                        MenuNative.ItemSetNext(previous, MenuNative.ItemGetNext(removed));
-                        MenuNative.ItemSetNext(removed, null);
+                        Module1.SetItemNext(previous, Module1.GetItemNext(removed));
+                        Module1.SetItemNext(removed, null);
                         if (removed != null)
                         {
-                            MenuNative.ItemDelete(removed);
+                            Module1.DeleteItem(removed, 1u);
                         }
                     }
                     this.loadItem(this.currentCategory);
