@@ -649,6 +649,7 @@ namespace pos
                 Module1.AppendCat(this.Category, category);
             }
             form.Close();
+            form.Dispose();
             this.loadCategory();
         }
 
@@ -716,6 +717,7 @@ namespace pos
                 // reloaded.
                 this.currentCategory = form.Category;
                 form.Close();
+                form.Dispose();
                 this.loadCategory();
             }
         }
@@ -738,6 +740,7 @@ namespace pos
                     Module1.AppendItem(Module1.GetCatItems(this.currentCategory), items);
                 }
                 form.Close();
+                form.Dispose();
                 this.loadItem(this.currentCategory);
             }
         }
@@ -804,6 +807,7 @@ namespace pos
                     form.ShowDialog();
                     this.currentItem = form.Items;
                     form.Close();
+                    form.Dispose();
                     this.loadItem(this.currentCategory);
                 }
             }
