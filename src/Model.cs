@@ -60,7 +60,7 @@ internal unsafe partial class Module1
     /// Deleting a category frees the rest of the chain and the category's own item chain, so a
     /// node is detached before it is deleted on its own.
     /// </summary>
-    internal static void jgf(Cat* a)
+    internal static void DestroyCat(Cat* a)
     {
         Cat* next = a->Next;
         if (next != null)
@@ -75,7 +75,7 @@ internal unsafe partial class Module1
         delete(a->FirstLanguage);
         delete(a->SecondLanguage);
     }
-    internal static void jzv(Item* a)
+    internal static void DestroyItem(Item* a)
     {
         Item* next = a->Next;
         if (next != null)
@@ -85,7 +85,7 @@ internal unsafe partial class Module1
         delete(a->FirstLanguage);
         delete(a->SecondLanguage);
     }
-    internal static void jph(CustomerInfo* a)
+    internal static void DestroyCustomerInfo(CustomerInfo* a)
     {
         CustomerInfo* next = a->Next;
         if (next != null)

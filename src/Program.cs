@@ -131,12 +131,12 @@ internal unsafe partial class Module1
     }
     /// <summary>
     /// Bit 0 of _P decides whether the memory itself is freed after the teardown call. With the bit
-    /// clear, only jgf runs and the block stays allocated. The pointer is returned either way, so
-    /// callers must not use it after a delete with bit 0 set.
+    /// clear, only DestroyCat runs and the block stays allocated. The pointer is returned either
+    /// way, so callers must not use it after a delete with bit 0 set.
     /// </summary>
     internal static void* DeleteCat(Cat* a, uint _P)
     {
-        jgf(a);
+        DestroyCat(a);
         if (0u != (_P & 1u))
         {
             delete(a);
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
     }
     internal static void* DeleteItem(Item* a, uint _P)
     {
-        jzv(a);
+        DestroyItem(a);
         if (0u != (_P & 1u))
         {
             delete(a);
@@ -154,7 +154,7 @@ internal unsafe partial class Module1
     }
     internal static void* DeleteCustomerInfo(CustomerInfo* a, uint _P)
     {
-        jph(a);
+        DestroyCustomerInfo(a);
         if (0u != (_P & 1u))
         {
             delete(a);
@@ -183,16 +183,16 @@ internal unsafe partial class Module1
     }
     internal static std._Mutex* ConstructMutex(std._Mutex* a)
     {
-        dyf(a);
+        _Mutex_ctor(a);
         return a;
     }
     internal static void LockMutex(std._Mutex* a)
     {
-        dyh(a);
+        _Mutex_Lock(a);
     }
     internal static void UnlockMutex(std._Mutex* a)
     {
-        dyi(a);
+        _Mutex_Unlock(a);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool QueryRuntimeFlag()
@@ -243,7 +243,7 @@ internal unsafe partial class Module1
     }
     internal static void SetStreamState(std.ios_base* a, int _State)
     {
-        jsd(a, _State, false);
+        SetStreamState(a, _State, false);
     }
     internal static int GetStreamState(std.ios_base* a)
     {
@@ -316,15 +316,15 @@ internal unsafe partial class Module1
         }
         a->_Ploc = loc;
     }
-    internal static std.de* WriteEndl(std.de* _Ostr)
+    internal static std.basic_ostream* WriteEndl(std.basic_ostream* _Ostr)
     {
-        jsu(_Ostr, 10);
-        jsv(_Ostr);
+        PutChar(_Ostr, 10);
+        FlushStream(_Ostr);
         return _Ostr;
     }
-    internal static void DestroySentry(std.db.sentry* a)
+    internal static void DestroySentry(std.basic_istream.sentry* a)
     {
-        jtd((std.db._Sentry_base*)a);
+        DestroySentryBase((std.basic_istream._Sentry_base*)a);
     }
     /// <summary>
     /// fgetc returns -1 at end of file or on error. Any other value is a byte, which is narrowed to
@@ -383,11 +383,11 @@ internal unsafe partial class Module1
     /// must match the struct layout exactly. The stream-specific teardown runs before the shared
     /// ios teardown.
     /// </summary>
-    internal static void DestroyInputFileStream(std.mh* a)
+    internal static void DestroyInputFileStream(std.basic_ifstream* a)
     {
-        std.df* ios = (std.df*)((byte*)a + 88);
-        jtg((std.mh*)ios);
-        eja(ios);
+        std.basic_ios* ios = (std.basic_ios*)((byte*)a + 88);
+        InputFileStreamDestructor((std.basic_ifstream*)ios);
+        IosDestructor(ios);
     }
     internal static void* DeleteOrderItem(OrderItem* a, uint _P)
     {
@@ -398,40 +398,40 @@ internal unsafe partial class Module1
         }
         return a;
     }
-    internal static void DestroyOutputFileStream(std.mi* a)
+    internal static void DestroyOutputFileStream(std.basic_ofstream* a)
     {
-        std.df* ios = (std.df*)((byte*)a + 84);
-        jtu((std.mi*)ios);
-        eja(ios);
+        std.basic_ios* ios = (std.basic_ios*)((byte*)a + 84);
+        OutputFileStreamDestructor((std.basic_ofstream*)ios);
+        IosDestructor(ios);
     }
-    internal static std.cv* AssignCString(std.cv* a, sbyte* _Ptr)
+    internal static std.basic_string* AssignCString(std.basic_string* a, sbyte* _Ptr)
     {
-        std.cv* result = AssignString(a, _Ptr);
+        std.basic_string* result = AssignString(a, _Ptr);
         return result;
     }
-    internal static int CompareString(std.cv* a, sbyte* _Ptr)
+    internal static int CompareString(std.basic_string* a, sbyte* _Ptr)
     {
-        int result = CompareString(a, 0u, (uint)a->_Mysize, _Ptr, eca(_Ptr));
+        int result = CompareString(a, 0u, (uint)a->_Mysize, _Ptr, strlen(_Ptr));
         return result;
     }
     /// <summary>
     /// The new bits are ORed onto the current state, so this only ever sets bits. A zero _State
     /// does nothing.
     /// </summary>
-    internal static void SetStateBits(std.df* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
+    internal static void SetStateBits(std.basic_ios* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
     {
         if (0 != _State)
         {
             ClearState(a, GetStreamState((std.ios_base*)a) | _State, _Reraise);
         }
     }
-    internal static std.dg* GetStreamBuffer(std.df* a)
+    internal static std.basic_streambuf* GetStreamBuffer(std.basic_ios* a)
     {
-        std.dg* result = a->_Mystrbuf;
+        std.basic_streambuf* result = a->_Mystrbuf;
         return result;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool SentryOk(std.db.sentry* a)
+    internal static bool SentryOk(std.basic_istream.sentry* a)
     {
         bool result = a->_Ok != 0;
         return result;
@@ -441,7 +441,7 @@ internal unsafe partial class Module1
     /// with the given buffer. The get and put pointers are rebound to the FILE only when setvbuf
     /// succeeds. The method returns null when no file is open or setvbuf fails.
     /// </summary>
-    internal static std.dg* SetFileBuffer(std.mj* a, sbyte* _Buffer, int _Count)
+    internal static std.basic_streambuf* SetFileBuffer(std.basic_filebuf* a, sbyte* _Buffer, int _Count)
     {
         if (a->_Myfile != null)
         {
@@ -456,39 +456,39 @@ internal unsafe partial class Module1
             }
             if (setvbuf(a->_Myfile, _Buffer, mode, (uint)_Count) == 0)
             {
-                InitFileBuffer(a, a->_Myfile, std.mj._Initfl._Openfl);
-                return (std.dg*)a;
+                InitFileBuffer(a, a->_Myfile, std.basic_filebuf._Initfl._Openfl);
+                return (std.basic_streambuf*)a;
             }
         }
         return null;
     }
-    internal static void ImbueFileBuffer(std.mj* a, std.locale* _Loc)
+    internal static void ImbueFileBuffer(std.basic_filebuf* a, std.locale* _Loc)
     {
-        InitCodeConverter(a, epy(_Loc));
+        InitCodeConverter(a, GetCodeConverter(_Loc));
     }
-    internal static std.cv* AssignString(std.cv* a, sbyte* _Ptr)
+    internal static std.basic_string* AssignString(std.basic_string* a, sbyte* _Ptr)
     {
-        std.cv* result = eom(a, _Ptr, eca(_Ptr));
+        std.basic_string* result = AssignString(a, _Ptr, strlen(_Ptr));
         return result;
     }
     /// <summary>
-    /// An _Off past the end calls edq(). _N0 is clipped to the characters left after _Off. The
-    /// bytes are compared over the shorter of the two lengths, and when they are equal the shorter
-    /// string orders first. For example, "abc" against "abcd" compares 3 equal bytes, then returns
-    /// -1 because 3 &lt; 4.
+    /// An _Off past the end calls ThrowInvalidPosition(). _N0 is clipped to the characters left
+    /// after _Off. The bytes are compared over the shorter of the two lengths, and when they are
+    /// equal the shorter string orders first. For example, "abc" against "abcd" compares 3 equal
+    /// bytes, then returns -1 because 3 &lt; 4.
     /// </summary>
-    internal static int CompareString(std.cv* a, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
+    internal static int CompareString(std.basic_string* a, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
     {
         if ((uint)a->_Mysize < _Off)
         {
-            edq();
+            ThrowInvalidPosition();
         }
         if ((uint)(a->_Mysize - (int)_Off) < _N0)
         {
             _N0 = (uint)a->_Mysize - _Off;
         }
         uint num = _N0 < _Count ? _N0 : _Count;
-        uint num2 = (uint)CompareChars(emw(a) + (int)_Off, _Ptr, num);
+        uint num2 = (uint)CompareChars(GetStringChars(a) + (int)_Off, _Ptr, num);
         int result;
         if (0u != num2)
         {
@@ -521,7 +521,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// A stream with no buffer always keeps bit 4 set, whatever state is asked for.
     /// </summary>
-    internal static void ClearState(std.df* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
+    internal static void ClearState(std.basic_ios* a, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
     {
         int state;
         if (a->_Mystrbuf == null)
@@ -532,31 +532,32 @@ internal unsafe partial class Module1
         {
             state = _State;
         }
-        jsd((std.ios_base*)a, state, _Reraise);
+        SetStreamState((std.ios_base*)a, state, _Reraise);
     }
-    internal static sbyte GetFillChar(std.df* a)
+    internal static sbyte GetFillChar(std.basic_ios* a)
     {
         sbyte result = a->_Fillch;
         return result;
     }
-    internal static void UnlockStreamBuffer(std.dg* a)
+    internal static void UnlockStreamBuffer(std.basic_streambuf* a)
     {
         UnlockMutex(&a->_Mylock);
     }
     /// <summary>
-    /// This tries both jut and fclose even if jut fails. Either failure makes the result null. The
-    /// buffer is reset to the closed state in every path, including when no file was open.
+    /// This tries both EndWrite and fclose even if EndWrite fails. Either failure makes the result
+    /// null. The buffer is reset to the closed state in every path, including when no file was
+    /// open.
     /// </summary>
-    internal static std.mj* CloseFile(std.mj* a)
+    internal static std.basic_filebuf* CloseFile(std.basic_filebuf* a)
     {
-        std.mj* result = a;
+        std.basic_filebuf* result = a;
         if (a->_Myfile == null)
         {
             result = null;
         }
         else
         {
-            if (!jut(a))
+            if (!EndWrite(a))
             {
                 result = null;
             }
@@ -565,7 +566,7 @@ internal unsafe partial class Module1
                 result = null;
             }
         }
-        InitFileBuffer(a, null, std.mj._Initfl._Closefl);
+        InitFileBuffer(a, null, std.basic_filebuf._Initfl._Closefl);
         return result;
     }
     /// <summary>
@@ -574,54 +575,54 @@ internal unsafe partial class Module1
     /// fields, which are zeroed. The converter is always dropped, and ImbueFileBuffer sets it
     /// again.
     /// </summary>
-    internal static void InitFileBuffer(std.mj* a, _iobuf* _File, std.mj._Initfl _Which)
+    internal static void InitFileBuffer(std.basic_filebuf* a, _iobuf* _File, std.basic_filebuf._Initfl _Which)
     {
-        int on = _Which == std.mj._Initfl._Openfl ? 1 : 0;
+        int on = _Which == std.basic_filebuf._Initfl._Openfl ? 1 : 0;
         a->_Closef = (sbyte)on;
         a->_Wrotesome = 0;
-        InitBufferPointers((std.dg*)a);
+        InitBufferPointers((std.basic_streambuf*)a);
         if (_File != null)
         {
             sbyte** pBase = &_File->_base;
             sbyte** pNext = &_File->_ptr;
             int* pCount = &_File->_cnt;
-            InitBufferPointers((std.dg*)a, pBase, pNext, pCount, pBase, pNext, pCount);
+            InitBufferPointers((std.basic_streambuf*)a, pBase, pNext, pCount, pBase, pNext, pCount);
         }
         a->_Myfile = _File;
-        a->_State = cvi;
+        a->_State = InitialConversionState;
         a->_Pcvt = null;
     }
     /// <summary>
-    /// When jsa reports true, no converter is kept. Otherwise the converter is stored and the
-    /// buffer pointers are reset to the object's own fields, so they are no longer tied to the
-    /// FILE.
+    /// When AlwaysNoConversion reports true, no converter is kept. Otherwise the converter is
+    /// stored and the buffer pointers are reset to the object's own fields, so they are no longer
+    /// tied to the FILE.
     /// </summary>
-    internal static void InitCodeConverter(std.mj* a, std.dt* _Newpcvt)
+    internal static void InitCodeConverter(std.basic_filebuf* a, std.codecvt* _Newpcvt)
     {
-        if (jsa((std.codecvt_base*)_Newpcvt))
+        if (AlwaysNoConversion((std.codecvt_base*)_Newpcvt))
         {
             a->_Pcvt = null;
         }
         else
         {
             a->_Pcvt = _Newpcvt;
-            InitBufferPointers((std.dg*)a);
+            InitBufferPointers((std.basic_streambuf*)a);
         }
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool OutputSentryOk(std.de.sentry* a)
+    internal static bool OutputSentryOk(std.basic_ostream.sentry* a)
     {
         bool result = a->_Ok != 0;
         return result;
     }
-    internal static std.av* InitOutputIterator(std.av* a, std.dg* _Sb)
+    internal static std.ostreambuf_iterator* InitOutputIterator(std.ostreambuf_iterator* a, std.basic_streambuf* _Sb)
     {
         a->_Failed = 0;
         a->_Strbuf = _Sb;
         return a;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool OutputIteratorFailed(std.av* a)
+    internal static bool OutputIteratorFailed(std.ostreambuf_iterator* a)
     {
         bool result = a->_Failed != 0;
         return result;
@@ -629,7 +630,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// With a null buffer, _Got is set to 1.
     /// </summary>
-    internal static std.dq* InitInputIterator(std.dq* a, std.dg* _Sb)
+    internal static std.istreambuf_iterator* InitInputIterator(std.istreambuf_iterator* a, std.basic_streambuf* _Sb)
     {
         a->_Strbuf = _Sb;
         int on;
@@ -644,19 +645,19 @@ internal unsafe partial class Module1
         a->_Got = (sbyte)on;
         return a;
     }
-    internal static std.dn* InitFilePosition(std.dn* a, int _State, long _Fileposition)
+    internal static std.fpos* InitFilePosition(std.fpos* a, int _State, long _Fileposition)
     {
         a->_Fpos = 0;
         a->_Myoff = _Fileposition;
         a->_Mystate = _State;
         return a;
     }
-    internal static int GetPositionState(std.dn* a)
+    internal static int GetPositionState(std.fpos* a)
     {
         int state = a->_Mystate;
         return state;
     }
-    internal static long GetPositionOffset(std.dn* a)
+    internal static long GetPositionOffset(std.fpos* a)
     {
         long off = a->_Myoff;
         return off;
@@ -665,48 +666,48 @@ internal unsafe partial class Module1
     /// Adding the 64-bit offset to an int truncates it, so the result is wrong for offsets beyond
     /// the int range.
     /// </summary>
-    internal static int GetPosition(std.dn* a)
+    internal static int GetPosition(std.fpos* a)
     {
         int result = a->_Fpos + (int)a->_Myoff;
         return result;
     }
-    internal static std.de* GetTiedStream(std.df* a)
+    internal static std.basic_ostream* GetTiedStream(std.basic_ios* a)
     {
-        std.de* tiedStream = a->_Tiestr;
+        std.basic_ostream* tiedStream = a->_Tiestr;
         return tiedStream;
     }
     /// <summary>
-    /// The fill character is jvs(a, 32), with 32 being the space. A null buffer sets bit 4 right
-    /// away, so the stream starts out failed.
+    /// The fill character is WidenChar(a, 32), with 32 being the space. A null buffer sets bit 4
+    /// right away, so the stream starts out failed.
     /// </summary>
-    internal static void InitIos(std.df* a, std.dg* _Strbuf, [MarshalAs(UnmanagedType.U1)] bool _Isstd)
+    internal static void InitIos(std.basic_ios* a, std.basic_streambuf* _Strbuf, [MarshalAs(UnmanagedType.U1)] bool _Isstd)
     {
         InitIosBase((std.ios_base*)a);
         a->_Mystrbuf = _Strbuf;
         a->_Tiestr = null;
-        a->_Fillch = jvs(a, 32);
+        a->_Fillch = WidenChar(a, 32);
         if (a->_Mystrbuf == null)
         {
             SetStateBits(a, 4, false);
         }
         if (_Isstd)
         {
-            kso((std.ios_base*)a);
+            AddStandardStream((std.ios_base*)a);
         }
         else
         {
             ((std.ios_base*)a)->_Stdstr = 0;
         }
     }
-    internal static void LockStreamBuffer(std.dg* a)
+    internal static void LockStreamBuffer(std.basic_streambuf* a)
     {
         LockMutex(&a->_Mylock);
     }
     /// <summary>
-    /// The indirect pointers are aimed at the object's own fields, then zeroed through jvt and jul.
-    /// This order matters: zeroing first would write through stale pointers.
+    /// The indirect pointers are aimed at the object's own fields, then zeroed through SetPutArea
+    /// and SetGetArea. This order matters: zeroing first would write through stale pointers.
     /// </summary>
-    internal static void InitBufferPointers(std.dg* a)
+    internal static void InitBufferPointers(std.basic_streambuf* a)
     {
         a->_IGfirst = &a->_Gfirst;
         a->_IPfirst = &a->_Pfirst;
@@ -714,10 +715,10 @@ internal unsafe partial class Module1
         a->_IPnext = &a->_Pnext;
         a->_IGcount = &a->_Gcount;
         a->_IPcount = &a->_Pcount;
-        jvt(a, 0, 0);
-        jul(a, 0, 0, 0);
+        SetPutArea(a, 0, 0);
+        SetGetArea(a, 0, 0, 0);
     }
-    internal static void InitBufferPointers(std.dg* a, sbyte** _Gf, sbyte** _Gn, int* _Gc, sbyte** _Pf, sbyte** _Pn, int* _Pc)
+    internal static void InitBufferPointers(std.basic_streambuf* a, sbyte** _Gf, sbyte** _Gn, int* _Gc, sbyte** _Pf, sbyte** _Pn, int* _Pc)
     {
         a->_IGfirst = _Gf;
         a->_IPfirst = _Pf;
@@ -727,7 +728,7 @@ internal unsafe partial class Module1
         a->_IPcount = _Pc;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool StringEquals(std.cv* _Left, sbyte* _Right)
+    internal static bool StringEquals(std.basic_string* _Left, sbyte* _Right)
     {
         int flag;
         if (CompareString(_Left, _Right) == 0)
@@ -745,13 +746,13 @@ internal unsafe partial class Module1
     /// An offset equal to the size is allowed and points at the terminator position. Any larger
     /// offset calls _invalid_parameter_noinfo.
     /// </summary>
-    internal static sbyte* StringAt(std.cv* a, uint _Off)
+    internal static sbyte* StringAt(std.basic_string* a, uint _Off)
     {
         if (_Off > (uint)a->_Mysize)
         {
             _invalid_parameter_noinfo();
         }
-        sbyte* result = emw(a) + (int)_Off;
+        sbyte* result = GetStringChars(a) + (int)_Off;
         return result;
     }
     internal static void SetItemPrice(Item* a, double p)

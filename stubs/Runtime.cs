@@ -95,14 +95,14 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal const int cvi = 0;
-    internal static void dyf(std._Mutex* m)
+    internal const int InitialConversionState = 0;
+    internal static void _Mutex_ctor(std._Mutex* m)
     {
     }
-    internal static void dyh(std._Mutex* m)
+    internal static void _Mutex_Lock(std._Mutex* m)
     {
     }
-    internal static void dyi(std._Mutex* m)
+    internal static void _Mutex_Unlock(std._Mutex* m)
     {
     }
     internal static bool ksq()
@@ -124,7 +124,7 @@ internal unsafe partial class Module1
     internal static void eez(std.locale.facet* f)
     {
     }
-    internal static void jsd(std.ios_base* a, int state, bool reraise)
+    internal static void SetStreamState(std.ios_base* a, int state, bool reraise)
     {
         a->_Mystate = state;
         if ((state & a->_Except) != 0)
@@ -132,33 +132,33 @@ internal unsafe partial class Module1
             throw new IOException("ios_base::failure");
         }
     }
-    internal static std.de* jsu(std.de* a, sbyte c)
+    internal static std.basic_ostream* PutChar(std.basic_ostream* a, sbyte c)
     {
         return a;
     }
-    internal static std.de* jsv(std.de* a)
+    internal static std.basic_ostream* FlushStream(std.basic_ostream* a)
     {
         return a;
     }
-    internal static void jtd(std.db._Sentry_base* a)
+    internal static void DestroySentryBase(std.basic_istream._Sentry_base* a)
     {
     }
-    internal static void jtg(std.mh* a)
+    internal static void InputFileStreamDestructor(std.basic_ifstream* a)
     {
     }
-    internal static void jtu(std.mi* a)
+    internal static void OutputFileStreamDestructor(std.basic_ofstream* a)
     {
     }
-    internal static void eja(std.df* a)
+    internal static void IosDestructor(std.basic_ios* a)
     {
     }
-    internal static std.cv* eom(std.cv* a, sbyte* p, uint count)
+    internal static std.basic_string* AssignString(std.basic_string* a, sbyte* p, uint count)
     {
         a->_Myptr = p;
         a->_Mysize = (int)count;
         return a;
     }
-    internal static uint eca(sbyte* p)
+    internal static uint strlen(sbyte* p)
     {
         uint n = 0;
         while (p[n] != 0)
@@ -167,40 +167,40 @@ internal unsafe partial class Module1
         }
         return n;
     }
-    internal static void edq()
+    internal static void ThrowInvalidPosition()
     {
         throw new ArgumentOutOfRangeException("invalid string position");
     }
-    internal static sbyte* emw(std.cv* a)
+    internal static sbyte* GetStringChars(std.basic_string* a)
     {
         return a->_Myptr;
     }
-    internal static std.dt* epy(std.locale* loc)
+    internal static std.codecvt* GetCodeConverter(std.locale* loc)
     {
         return null;
     }
-    internal static bool jut(std.mj* a)
+    internal static bool EndWrite(std.basic_filebuf* a)
     {
         return true;
     }
-    internal static bool jsa(std.codecvt_base* a)
+    internal static bool AlwaysNoConversion(std.codecvt_base* a)
     {
         return true;
     }
-    internal static sbyte jvs(std.df* a, sbyte c)
+    internal static sbyte WidenChar(std.basic_ios* a, sbyte c)
     {
         return c;
     }
-    internal static void kso(std.ios_base* a)
+    internal static void AddStandardStream(std.ios_base* a)
     {
     }
-    internal static void jvt(std.dg* a, int first, int last)
+    internal static void SetPutArea(std.basic_streambuf* a, int first, int last)
     {
         *a->_IPfirst = (sbyte*)first;
         *a->_IPnext = (sbyte*)first;
         *a->_IPcount = last - first;
     }
-    internal static void jul(std.dg* a, int first, int next, int last)
+    internal static void SetGetArea(std.basic_streambuf* a, int first, int next, int last)
     {
         *a->_IGfirst = (sbyte*)first;
         *a->_IGnext = (sbyte*)next;
@@ -249,15 +249,15 @@ namespace std
         internal locale* _Ploc;
     }
 
-    internal unsafe struct df
+    internal unsafe struct basic_ios
     {
         internal ios_base _Base;
-        internal dg* _Mystrbuf;
-        internal de* _Tiestr;
+        internal basic_streambuf* _Mystrbuf;
+        internal basic_ostream* _Tiestr;
         internal sbyte _Fillch;
     }
 
-    internal struct de
+    internal struct basic_ostream
     {
         internal struct sentry
         {
@@ -265,7 +265,7 @@ namespace std
         }
     }
 
-    internal struct db
+    internal struct basic_istream
     {
         internal struct _Sentry_base
         {
@@ -278,21 +278,21 @@ namespace std
         }
     }
 
-    internal struct mh
+    internal struct basic_ifstream
     {
     }
 
-    internal struct mi
+    internal struct basic_ofstream
     {
     }
 
-    internal unsafe struct cv
+    internal unsafe struct basic_string
     {
         internal sbyte* _Myptr;
         internal int _Mysize;
     }
 
-    internal unsafe struct dg
+    internal unsafe struct basic_streambuf
     {
         internal _Mutex _Mylock;
         internal sbyte* _Gfirst;
@@ -309,10 +309,10 @@ namespace std
         internal int* _IPcount;
     }
 
-    internal unsafe struct mj
+    internal unsafe struct basic_filebuf
     {
-        internal dg _Base;
-        internal dt* _Pcvt;
+        internal basic_streambuf _Base;
+        internal codecvt* _Pcvt;
         internal sbyte _Wrotesome;
         internal int _State;
         internal sbyte _Closef;
@@ -326,7 +326,7 @@ namespace std
         }
     }
 
-    internal struct dt
+    internal struct codecvt
     {
     }
 
@@ -334,19 +334,19 @@ namespace std
     {
     }
 
-    internal unsafe struct av
+    internal unsafe struct ostreambuf_iterator
     {
         internal sbyte _Failed;
-        internal dg* _Strbuf;
+        internal basic_streambuf* _Strbuf;
     }
 
-    internal unsafe struct dq
+    internal unsafe struct istreambuf_iterator
     {
-        internal dg* _Strbuf;
+        internal basic_streambuf* _Strbuf;
         internal sbyte _Got;
     }
 
-    internal struct dn
+    internal struct fpos
     {
         internal long _Myoff;
         internal int _Fpos;
