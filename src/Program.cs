@@ -13,53 +13,53 @@ internal unsafe partial class Module1
     /// </summary>
     internal static uint _Strxfrm(sbyte* _string1, sbyte* _end1, sbyte* _string2, sbyte* _end2, _Collvec* ploc)
     {
-        uint num2 = (uint)(_end1 - _string1);
-        uint num = (uint)(_end2 - _string2);
-        uint result3 = uint.MaxValue;
-        uint result2;
-        uint result;
+        uint destLength = (uint)(_end1 - _string1);
+        uint sourceLength = (uint)(_end2 - _string2);
+        uint result = uint.MaxValue;
+        uint localeHandle;
+        uint codePage;
         // With no collation vector passed, the locale handle and code page come from the current
         // runtime locale.
         if (ploc == null)
         {
-            result2 = (uint)((int*)___lc_handle_func())[1];
-            result = ___lc_collate_cp_func();
+            localeHandle = ___lc_handle_func()[1];
+            codePage = ___lc_collate_cp_func();
         }
         else
         {
-            result2 = (uint)ploc->_Hand;
-            result = (uint)ploc->_Page;
+            localeHandle = (uint)ploc->_Hand;
+            codePage = (uint)ploc->_Page;
         }
         // A zero handle and a zero code page mean there is no locale-specific collation, so the
         // key is the source bytes unchanged. The bytes are copied only when they fit, but the full
         // length is still returned.
-        if (result2 == 0u && result == 0u)
+        if (localeHandle == 0u && codePage == 0u)
         {
-            if (num <= num2)
+            if (sourceLength <= destLength)
             {
-                memcpy(_string1, _string2, num);
+                memcpy(_string1, _string2, sourceLength);
             }
-            result3 = num;
+            result = sourceLength;
         }
         else
         {
             // The first call passes a null destination and zero length, so it only measures the
             // size. 1024 is the flag passed to __crtLCMapStringA for this mapping. A result of 0
             // means failure and leaves uint.MaxValue as the return value.
-            int num3 = __crtLCMapStringA(0, result2, 1024u, _string2, (int)num, null, 0, (int)result, 1);
-            if (0 != num3)
+            int keyLength = __crtLCMapStringA(0, localeHandle, 1024u, _string2, (int)sourceLength, null, 0, (int)codePage, 1);
+            if (0 != keyLength)
             {
-                result3 = (uint)num3;
+                result = (uint)keyLength;
                 // The second, writing call runs only when the measured size fits in the
                 // destination. For example, a 12-byte key with a 10-byte buffer returns 12 and
                 // writes nothing.
-                if (num3 <= (int)num2)
+                if (keyLength <= (int)destLength)
                 {
-                    __crtLCMapStringA(0, result2, 1024u, _string2, (int)num, _string1, (int)num2, (int)result, 1);
+                    __crtLCMapStringA(0, localeHandle, 1024u, _string2, (int)sourceLength, _string1, (int)destLength, (int)codePage, 1);
                 }
             }
         }
-        return result3;
+        return result;
     }
     internal static void SetCatType(Cat* a, int i)
     {
