@@ -218,19 +218,16 @@ internal unsafe partial class Module1
         }
         else
         {
-            int flag;
             if (ecg() == 0)
             {
-                flag = 1;
+                result = 1;
             }
             else
             {
-                flag = 0;
+                result = 0;
             }
-            result = flag;
         }
-        int result2 = result;
-        return result2;
+        return result;
     }
     /// <summary>
     /// This stores ksp() as the implementation pointer, then passes krn() to eez.
@@ -253,40 +250,19 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool StreamGood(std.ios_base* a)
     {
-        int flag;
-        if (GetStreamState(a) == 0)
-        {
-            flag = 1;
-        }
-        else
-        {
-            flag = 0;
-        }
-        bool result = flag != 0;
-        return result;
+        return GetStreamState(a) == 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool StreamEof(std.ios_base* a)
     {
         // Bit 1 is the end-of-file bit. Bits 2 and 4, tested with the mask 6 in StreamFail, are
         // the fail and bad bits. StreamGood is true only when all state bits are clear.
-        bool result = unchecked(GetStreamState(a) & 1) != 0;
-        return result;
+        return (GetStreamState(a) & 1) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool StreamFail(std.ios_base* a)
     {
-        int flag;
-        if (unchecked(GetStreamState(a) & 6) != 0)
-        {
-            flag = 1;
-        }
-        else
-        {
-            flag = 0;
-        }
-        bool result = flag != 0;
-        return result;
+        return (GetStreamState(a) & 6) != 0;
     }
     /// <summary>
     /// This sets the defaults: flags 513, precision 6, width 0, and no callbacks or storage arrays.
@@ -349,34 +325,14 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool WriteByte(sbyte _Byte, _iobuf* _File)
     {
-        int flag;
-        if (fputc(_Byte, _File) != -1)
-        {
-            flag = 1;
-        }
-        else
-        {
-            flag = 0;
-        }
-        bool result = flag != 0;
-        return result;
+        return fputc(_Byte, _File) != -1;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool UngetByte(sbyte* _Byte, _iobuf* _File)
     {
-        int flag;
         // The byte is widened through byte before the call so that a negative sbyte does not
         // become -1, which would look like a failure.
-        if (ungetc((byte)(*_Byte), _File) != -1)
-        {
-            flag = 1;
-        }
-        else
-        {
-            flag = 0;
-        }
-        bool result = flag != 0;
-        return result;
+        return ungetc((byte)(*_Byte), _File) != -1;
     }
     /// <summary>
     /// The ios part sits at a fixed byte offset (88 here, 84 in the output stream). These offsets
@@ -730,17 +686,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool StringEquals(std.basic_string* _Left, sbyte* _Right)
     {
-        int flag;
-        if (CompareString(_Left, _Right) == 0)
-        {
-            flag = 1;
-        }
-        else
-        {
-            flag = 0;
-        }
-        bool result = flag != 0;
-        return result;
+        return CompareString(_Left, _Right) == 0;
     }
     /// <summary>
     /// An offset equal to the size is allowed and points at the terminator position. Any larger
@@ -854,16 +800,14 @@ internal unsafe partial class Module1
     internal static void DestroyOrderItem(OrderItem* a)
     {
         OrderItem* next = a->Next;
-        void* result;
         if (next != null)
         {
-            result = DeleteOrderItem(next, 1u);
+            DeleteOrderItem(next, 1u);
         }
         Item* it = a->It;
-        void* result2;
         if (it != null)
         {
-            result2 = DeleteItem(it, 1u);
+            DeleteItem(it, 1u);
         }
     }
     internal static void SetOrderAmount(OrderTotal* c, double a)
