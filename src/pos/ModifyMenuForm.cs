@@ -29,8 +29,8 @@ namespace pos
         private ColumnHeader chFirstLanguage;
         private ColumnHeader chSecondLanguage;
         private ListView lstItem;
-        private ColumnHeader columnHeader1;
-        private ColumnHeader columnHeader2;
+        private ColumnHeader chItemFirstLanguage;
+        private ColumnHeader chItemSecondLanguage;
         private Label lblCategory;
         private Label lblItem;
         private Button btnMoveUpCat;
@@ -73,14 +73,12 @@ namespace pos
 
         private void InitializeComponent()
         {
-            ColumnHeader[] headers = null;
-            ColumnHeader[] headerArray = null;
             this.lstCategory = new ListView();
             this.chFirstLanguage = new ColumnHeader();
             this.chSecondLanguage = new ColumnHeader();
             this.lstItem = new ListView();
-            this.columnHeader1 = new ColumnHeader();
-            this.columnHeader2 = new ColumnHeader();
+            this.chItemFirstLanguage = new ColumnHeader();
+            this.chItemSecondLanguage = new ColumnHeader();
             this.lblCategory = new Label();
             this.lblItem = new Label();
             this.btnMoveUpCat = new Button();
@@ -96,8 +94,7 @@ namespace pos
             this.btnOK = new Button();
             this.btnCancel = new Button();
             base.SuspendLayout();
-            headerArray = new ColumnHeader[] { this.chFirstLanguage, this.chSecondLanguage };
-            this.lstCategory.Columns.AddRange(headerArray);
+            this.lstCategory.Columns.AddRange(new ColumnHeader[] { this.chFirstLanguage, this.chSecondLanguage });
             this.lstCategory.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.lstCategory.FullRowSelect = true;
             this.lstCategory.GridLines = true;
@@ -112,8 +109,7 @@ namespace pos
             this.chFirstLanguage.Width = 0x9f;
             this.chSecondLanguage.Text = "Second Language";
             this.chSecondLanguage.Width = 0xbc;
-            headers = new ColumnHeader[] { this.columnHeader1, this.columnHeader2 };
-            this.lstItem.Columns.AddRange(headers);
+            this.lstItem.Columns.AddRange(new ColumnHeader[] { this.chItemFirstLanguage, this.chItemSecondLanguage });
             this.lstItem.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.lstItem.FullRowSelect = true;
             this.lstItem.GridLines = true;
@@ -123,10 +119,10 @@ namespace pos
             this.lstItem.TabIndex = 6;
             this.lstItem.UseCompatibleStateImageBehavior = false;
             this.lstItem.View = View.Details;
-            this.columnHeader1.Text = "First Language";
-            this.columnHeader1.Width = 0x9f;
-            this.columnHeader2.Text = "Second Language";
-            this.columnHeader2.Width = 0xbc;
+            this.chItemFirstLanguage.Text = "First Language";
+            this.chItemFirstLanguage.Width = 0x9f;
+            this.chItemSecondLanguage.Text = "Second Language";
+            this.chItemSecondLanguage.Width = 0xbc;
             this.lblCategory.Font = new Font("Microsoft Sans Serif", 15.75f, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.lblCategory.Location = new Point(0x7e, 0x16);
             this.lblCategory.Name = "lblCategory";
@@ -757,7 +753,7 @@ namespace pos
                     {
                         Item* newFirst = Module1.GetCatItems(this.currentCategory);
                         Item* removed = Module1.GetCatItems(this.currentCategory);
-                        // The successor is taken before ItemSetNext clears the removed node's
+                        // The successor is taken before SetItemNext clears the removed node's
                         // link. It becomes the new head of the category's item chain.
                         newFirst = Module1.GetItemNext(newFirst);
                         Module1.SetItemNext(removed, null);
