@@ -70,7 +70,7 @@ namespace pos
             this.btnOK.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.btnOK.Location = new Point(130, 170);
             this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new Size(100, 0x4f);
+            this.btnOK.Size = new Size(100, 79);
             this.btnOK.TabIndex = 3;
             this.btnOK.Text = "OK";
             this.btnOK.UseVisualStyleBackColor = true;
@@ -78,7 +78,7 @@ namespace pos
             this.btnCancel.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.btnCancel.Location = new Point(260, 170);
             this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(100, 0x4f);
+            this.btnCancel.Size = new Size(100, 79);
             this.btnCancel.TabIndex = 4;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
