@@ -443,34 +443,30 @@ internal unsafe partial class Module1
         {
             _N0 = (uint)a->_Mysize - _Off;
         }
-        uint num = _N0 < _Count ? _N0 : _Count;
-        uint num2 = (uint)CompareChars(GetStringChars(a) + (int)_Off, _Ptr, num);
+        uint length = _N0 < _Count ? _N0 : _Count;
+        int difference = CompareChars(GetStringChars(a) + (int)_Off, _Ptr, length);
         int result;
-        if (0u != num2)
+        if (0 != difference)
         {
-            result = (int)num2;
+            result = difference;
         }
         else
         {
-            int order;
             if (_N0 < _Count)
             {
-                order = -1;
+                result = -1;
             }
             else
             {
-                int same;
                 if (_N0 == _Count)
                 {
-                    same = 0;
+                    result = 0;
                 }
                 else
                 {
-                    same = 1;
+                    result = 1;
                 }
-                order = same;
             }
-            result = order;
         }
         return result;
     }
